@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DropChrecterController : MonoBehaviour {
+
+	public bool dropCivilias;
+
+	void Update () {
+		GetComponent<Animator> ().Play (dropCivilias ? "Walk" : "Idle");
+	}
+}
