@@ -62,13 +62,13 @@ public static class Program {
 			student.AddComponent<NavMeshAgent> ();
 		}
 		for (int k = 0; k < 2; k++)
-			look._DropParkings[k] = Collide (At ("Drop " + k, 6 * k - 3, 80, "School", k == (level - 1) % 2), 1, true).transform;
+			look._DropParkings[k] = At ("Drop " + k, 6 * k - 3, 80, shown: k == (level - 1) % 2).transform;
 		dropped = At ("Dropped", 0, 84).AddComponent<Animator> ();
 		dropped.gameObject.AddComponent<DropChrecterController> ();
 		for (int i = 0; i < walls; i++)
 			Collide (At ("Wall " + i, 0, 20 * level - 9 + i, "Walls"), 0.3f);
 		var camera = At ("Orbit", 10, 80).AddComponent<Camera> ();
-		camera.gameObject.AddComponent<CameraRotate> ().target = At ("School", 0, 80).transform;
+		camera.gameObject.AddComponent<CameraRotate> ().target = Collide (At ("School", 0, 80, "School"), 4, true).transform;
 		orbit = camera.transform;
 	}
 

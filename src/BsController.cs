@@ -119,7 +119,7 @@ public class BsController : MonoBehaviour
 
 		}
 	
-		if (col.gameObject.tag == "School") {
+		if (col.gameObject.tag == "School" && !isReached) {
 			_controller.controlls.SetActive (false);
 
 			// Drop parkings alternate by level: odd levels use index 0, even levels index 1.
