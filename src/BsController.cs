@@ -177,8 +177,8 @@ public class BsController : MonoBehaviour
 	}
 	IEnumerator NextStudents_Cor (float _time){
 		yield return new WaitForSeconds (_time);
-		foreach(CevillionControl chck in _civilControll){
-			chck.timeToSit = true;}
+		foreach(CevillionControl student in _civilControll){
+			student.timeToSit = true;}
 	}
 	IEnumerator CamCor()
 	{
